@@ -1,0 +1,9 @@
+namespace PrinoVex.Web.DataProvider.Model
+{
+    public enum CategoryType
+    {
+        Email,
+        Calendar,
+        Contact
+    }
+}
