@@ -89,9 +89,9 @@ namespace PrinoVex.Web.MigrationHandler.Converter
                     {
                         // The organizer object is created only when an address is present.
                         calendaEvent.Organizer = new Organizer();
+                        calendaEvent.Organizer.CN = SourceCalendaEvent.Organizer.EmailAddress?.Name;
+                        calendaEvent.Organizer.MailTo = SourceCalendaEvent.Organizer.EmailAddress?.Address;
                     }
-                    calendaEvent.Organizer.CN = SourceCalendaEvent.Organizer.EmailAddress?.Name;
-                    calendaEvent.Organizer.MailTo = SourceCalendaEvent.Organizer.EmailAddress?.Address;
                 }
                 if (SourceCalendaEvent.Attendees != null && SourceCalendaEvent.Attendees.Count() > 0)
                 {

@@ -111,6 +111,18 @@ namespace PrinoVex.Web.MigrationHandler.Tests
         }
 
         [Fact]
+        public void EventOrganizerWithoutAddressIsLeftOut()
+        {
+            Event source = NewEvent();
+            source.Organizer = new Recipient { EmailAddress = new EmailAddress { Name = "Ann" } };
+
+            CalendarEvent converted = (CalendarEvent)ConvertEvent(source).Item;
+
+            Assert.Null(converted.Organizer);
+            Assert.Equal("Review", converted.Summary);
+        }
+
+        [Fact]
         public void AttendeesGetRoleFromTypeAndStatusFromResponse()
         {
             Event source = NewEvent();
