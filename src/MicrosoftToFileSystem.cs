@@ -69,9 +69,8 @@ namespace PrinoVex.Web.MigrationHandler.Converter
                 Event SourceCalendaEvent = (Event)SourceCalendarItem.Item;
                 CalendarEvent calendaEvent = new CalendarEvent();
                 calendaEvent.Summary = SourceCalendaEvent.Subject;
-                // This throws when the event has no location, and the whole event then fails to
-                // convert.
-                calendaEvent.Location = SourceCalendaEvent.Location.DisplayName;
+                // An event with no location converts with the location left unset.
+                calendaEvent.Location = SourceCalendaEvent.Location?.DisplayName;
                 calendaEvent.UID = SourceCalendaEvent.ICalUId;
                 // Times are written in the compact calendar form, e.g. 2021-03-05 14:30:00 becomes
                 // 20210305T143000Z.
@@ -102,11 +101,15 @@ namespace PrinoVex.Web.MigrationHandler.Converter
                     foreach (var item in SourceCalendaEvent.Attendees)
                     {
                         string role = null;
-                        // Only required attendees are marked as participants; optional and
-                        // resource attendees all get NON-PARTICIPANT.
+                        // Required and optional attendees are marked as participants; resource
+                        // attendees get NON-PARTICIPANT.
                         if (item.Type == AttendeeType.Required)
                         {
                             role = "REQ-PARTICIPANT";
+                        }
+                        else if (item.Type == AttendeeType.Optional)
+                        {
+                            role = "OPT-PARTICIPANT";
                         }
                         else
                         {
@@ -158,10 +161,10 @@ namespace PrinoVex.Web.MigrationHandler.Converter
                 destCalanedrItem.ItemName = SourceCalendaEvent.Organizer?.EmailAddress?.Name + SourceCalendaEvent.Organizer?.EmailAddress?.Address;
                 if (SourceCalendaEvent.Organizer != null && SourceCalendaEvent.Organizer.EmailAddress != null)
                 {
-                    // A parent is resolved only when organizer details exist, and it uses the
-                    // folder's source id, unlike email and contacts, which use the destination id.
+                    // A parent is resolved only when organizer details exist, and like email and
+                    // contacts it uses the folder's destination id.
                     Folder calendarFolder = GetFolder(SourceCalendarItem.ParentItemID, converterParam);
-                    destCalanedrItem.ParentItemID = calendarFolder?.SourceID;
+                    destCalanedrItem.ParentItemID = calendarFolder?.DestinationID;
                 }
             }
             catch (Exception ex)

@@ -107,18 +107,20 @@ namespace PrinoVex.Web.MigrationHandler.Tests
             Assert.Equal(("Ann", "ann@example.com"), (converted.Organizer.CN, converted.Organizer.MailTo));
             Assert.Equal((Transparency.Transparent, EventStatus.TENTATIVE, Visibility.PRIVATE), (converted.Transp, converted.Status, converted.Visibility));
             Assert.Null(converted.Attendees);
-            Assert.Equal(("Annann@example.com", "S1"), (result.ItemName, result.ParentItemID));
+            Assert.Equal(("Annann@example.com", "D1"), (result.ItemName, result.ParentItemID));
         }
 
         [Fact]
-        public void EventOrganizerWithoutAddressIsLeftOut()
+        public void EventWithoutOrganizerAddressOrLocationLeavesThemOut()
         {
             Event source = NewEvent();
             source.Organizer = new Recipient { EmailAddress = new EmailAddress { Name = "Ann" } };
+            source.Location = null;
 
             CalendarEvent converted = (CalendarEvent)ConvertEvent(source).Item;
 
             Assert.Null(converted.Organizer);
+            Assert.Null(converted.Location);
             Assert.Equal("Review", converted.Summary);
         }
 
@@ -137,7 +139,7 @@ namespace PrinoVex.Web.MigrationHandler.Tests
             List<EventAttendees> attendees = ((CalendarEvent)ConvertEvent(source).Item).Attendees;
 
             Assert.Equal(new[] { "a@example.com", "b@example.com", "c@example.com", "d@example.com" }, attendees.Select(attendee => attendee.MailTo));
-            Assert.Equal(new[] { "REQ-PARTICIPANT", "NON-PARTICIPANT", "NON-PARTICIPANT", "REQ-PARTICIPANT" }, attendees.Select(attendee => attendee.Role));
+            Assert.Equal(new[] { "REQ-PARTICIPANT", "OPT-PARTICIPANT", "NON-PARTICIPANT", "REQ-PARTICIPANT" }, attendees.Select(attendee => attendee.Role));
             Assert.Equal(new[] { EventStatus.CONFIRMED, EventStatus.CANCELLED, EventStatus.TENTATIVE, EventStatus.UNDEFINED }, attendees.Select(attendee => attendee.PartStatus));
         }
 
@@ -155,7 +157,7 @@ namespace PrinoVex.Web.MigrationHandler.Tests
         public void FailingSourceGivesConvertException()
         {
             Event source = NewEvent();
-            source.Location = null;
+            source.Start = null;
 
             ConvertException error = Assert.Throws<ConvertException>(() => ConvertEvent(source));
 
