@@ -63,42 +63,42 @@ namespace PrinoVex.Web.MigrationHandler.Converter
 
         public override CalendarItem Convert(CalendarItem SourceCalendarItem, ConverterParam converterParam)
         {
-            CalendarItem destCalanedrItem = null;
+            CalendarItem destCalendarItem = null;
             try
             {
-                Event SourceCalendaEvent = (Event)SourceCalendarItem.Item;
-                CalendarEvent calendaEvent = new CalendarEvent();
-                calendaEvent.Summary = SourceCalendaEvent.Subject;
+                Event SourceCalendarEvent = (Event)SourceCalendarItem.Item;
+                CalendarEvent calendarEvent = new CalendarEvent();
+                calendarEvent.Summary = SourceCalendarEvent.Subject;
                 // An event with no location converts with the location left unset.
-                calendaEvent.Location = SourceCalendaEvent.Location?.DisplayName;
-                calendaEvent.UID = SourceCalendaEvent.ICalUId;
+                calendarEvent.Location = SourceCalendarEvent.Location?.DisplayName;
+                calendarEvent.UID = SourceCalendarEvent.ICalUId;
                 // Times are written in the compact calendar form, e.g. 2021-03-05 14:30:00 becomes
                 // 20210305T143000Z.
-                calendaEvent.StartDate = System.Convert.ToDateTime(SourceCalendaEvent.Start.DateTime).ToString("yyyyMMddTHHmmssZ");
-                calendaEvent.EndDate = System.Convert.ToDateTime(SourceCalendaEvent.End.DateTime).ToString("yyyyMMddTHHmmssZ");
+                calendarEvent.StartDate = System.Convert.ToDateTime(SourceCalendarEvent.Start.DateTime).ToString("yyyyMMddTHHmmssZ");
+                calendarEvent.EndDate = System.Convert.ToDateTime(SourceCalendarEvent.End.DateTime).ToString("yyyyMMddTHHmmssZ");
                 // The stamp records when the file was produced, not anything taken from the source
                 // event.
-                calendaEvent.DateStamp = DateTime.UtcNow.ToString("yyyyMMddTHHmmssZ");
+                calendarEvent.DateStamp = DateTime.UtcNow.ToString("yyyyMMddTHHmmssZ");
                 // Line breaks become the literal characters backslash-r backslash-n so the
                 // description stays on a single calendar line.
-                calendaEvent.Description = SourceCalendaEvent.BodyPreview.Replace(Environment.NewLine, "\\r\\n");
-                if (SourceCalendaEvent.Organizer != null)
+                calendarEvent.Description = SourceCalendarEvent.BodyPreview.Replace(Environment.NewLine, "\\r\\n");
+                if (SourceCalendarEvent.Organizer != null)
                 {
-                    if (!string.IsNullOrEmpty(SourceCalendaEvent.Organizer.EmailAddress?.Address))
+                    if (!string.IsNullOrEmpty(SourceCalendarEvent.Organizer.EmailAddress?.Address))
                     {
                         // The organizer object is created only when an address is present.
-                        calendaEvent.Organizer = new Organizer();
-                        calendaEvent.Organizer.CN = SourceCalendaEvent.Organizer.EmailAddress?.Name;
-                        calendaEvent.Organizer.MailTo = SourceCalendaEvent.Organizer.EmailAddress?.Address;
+                        calendarEvent.Organizer = new Organizer();
+                        calendarEvent.Organizer.CN = SourceCalendarEvent.Organizer.EmailAddress?.Name;
+                        calendarEvent.Organizer.MailTo = SourceCalendarEvent.Organizer.EmailAddress?.Address;
                     }
                 }
-                if (SourceCalendaEvent.Attendees != null && SourceCalendaEvent.Attendees.Count() > 0)
+                if (SourceCalendarEvent.Attendees != null && SourceCalendarEvent.Attendees.Count() > 0)
                 {
-                    if (calendaEvent.Attendees == null)
+                    if (calendarEvent.Attendees == null)
                     {
-                        calendaEvent.Attendees = new System.Collections.Generic.List<EventAttendees>();
+                        calendarEvent.Attendees = new System.Collections.Generic.List<EventAttendees>();
                     }
-                    foreach (var item in SourceCalendaEvent.Attendees)
+                    foreach (var item in SourceCalendarEvent.Attendees)
                     {
                         string role = null;
                         // Required and optional attendees are marked as participants; resource
@@ -122,56 +122,56 @@ namespace PrinoVex.Web.MigrationHandler.Converter
                             PartStatus = GetResponseStatus(item.Status?.Response),
                             Role = role
                         };
-                        calendaEvent.Attendees.Add(attendee);
+                        calendarEvent.Attendees.Add(attendee);
                     }
                 }
-                if (SourceCalendaEvent.ShowAs != null)
+                if (SourceCalendarEvent.ShowAs != null)
                 {
                     // Free shows as transparent; every other busy state blocks time.
-                    calendaEvent.Transp = SourceCalendaEvent.ShowAs == FreeBusyStatus.Free ? Transparency.Transparent : Transparency.Opaque;
+                    calendarEvent.Transp = SourceCalendarEvent.ShowAs == FreeBusyStatus.Free ? Transparency.Transparent : Transparency.Opaque;
                 }
-                if (SourceCalendaEvent.ResponseStatus != null)
+                if (SourceCalendarEvent.ResponseStatus != null)
                 {
                     // The event status comes from the mailbox owner's own response, reusing the
                     // mapping applied to attendees.
-                    calendaEvent.Status = GetResponseStatus(SourceCalendaEvent.ResponseStatus.Response);
+                    calendarEvent.Status = GetResponseStatus(SourceCalendarEvent.ResponseStatus.Response);
                 }
-                if (SourceCalendaEvent.Sensitivity != null)
+                if (SourceCalendarEvent.Sensitivity != null)
                 {
-                    if (SourceCalendaEvent.Sensitivity != null)
+                    if (SourceCalendarEvent.Sensitivity != null)
                     {
                         // Sensitivity values other than these three leave visibility unset.
-                        switch (SourceCalendaEvent.Sensitivity)
+                        switch (SourceCalendarEvent.Sensitivity)
                         {
                             case Sensitivity.Private:
-                                calendaEvent.Visibility = Visibility.PRIVATE;
+                                calendarEvent.Visibility = Visibility.PRIVATE;
                                 break;
                             case Sensitivity.Normal:
-                                calendaEvent.Visibility = Visibility.PUBLIC;
+                                calendarEvent.Visibility = Visibility.PUBLIC;
                                 break;
                             case Sensitivity.Confidential:
-                                calendaEvent.Visibility = Visibility.CONFIDENTIAL;
+                                calendarEvent.Visibility = Visibility.CONFIDENTIAL;
                                 break;
                         }
                     }
                 }
-                destCalanedrItem = new CalendarItem(converterParam.DestinationEmailID, calendaEvent);
+                destCalendarItem = new CalendarItem(converterParam.DestinationEmailID, calendarEvent);
                 // The item name is the organizer's name and address joined without a separator;
                 // when both are missing it is empty.
-                destCalanedrItem.ItemName = SourceCalendaEvent.Organizer?.EmailAddress?.Name + SourceCalendaEvent.Organizer?.EmailAddress?.Address;
-                if (SourceCalendaEvent.Organizer != null && SourceCalendaEvent.Organizer.EmailAddress != null)
+                destCalendarItem.ItemName = SourceCalendarEvent.Organizer?.EmailAddress?.Name + SourceCalendarEvent.Organizer?.EmailAddress?.Address;
+                if (SourceCalendarEvent.Organizer != null && SourceCalendarEvent.Organizer.EmailAddress != null)
                 {
                     // A parent is resolved only when organizer details exist, and like email and
                     // contacts it uses the folder's destination id.
                     Folder calendarFolder = GetFolder(SourceCalendarItem.ParentItemID, converterParam);
-                    destCalanedrItem.ParentItemID = calendarFolder?.DestinationID;
+                    destCalendarItem.ParentItemID = calendarFolder?.DestinationID;
                 }
             }
             catch (Exception ex)
             {
                 throw new ConvertException("Error convert Calendar item", new PrinoVex.Web.Common.Error(ErrorCode.ConvertFail, ex));
             }
-            return destCalanedrItem;
+            return destCalendarItem;
         }
 
         /// <summary>
