@@ -27,14 +27,14 @@ namespace PrinoVex.Web.MigrationHandler.Converter
                 Microsoft.Exchange.WebServices.Data.EmailMessage EmailMessage = (Microsoft.Exchange.WebServices.Data.EmailMessage)SourceEmailItem.Item;
                 // The raw message bytes are decoded as UTF-8 and then stored as the file content
                 // of the new item.
-                string base64Encoded = Encoding.UTF8.GetString(EmailMessage.MimeContent.Content, 0, EmailMessage.MimeContent.Content.Length);
+                string rawMessage = Encoding.UTF8.GetString(EmailMessage.MimeContent.Content, 0, EmailMessage.MimeContent.Content.Length);
                 string subject = null;
                 // A failed subject lookup must not stop the email from converting, so errors here
                 // are ignored and the item id is used as the name.
                 try
                 {
                     MailMessage message = new MailMessage();
-                    message.Subject = Common.Helper.GetEmailSubject(base64Encoded);
+                    message.Subject = Common.Helper.GetEmailSubject(rawMessage);
                     subject = message.Subject;
                 }
                 catch (Exception) { }
@@ -42,7 +42,7 @@ namespace PrinoVex.Web.MigrationHandler.Converter
                 // The parent lookup takes the name by reference and may rewrite it, so it has to
                 // run before the item is built.
                 Folder emailParentFolder = GetEmailParentFolder(SourceEmailItem, ConverterParam, ref itemName);
-                EmailItem destEmail = new EmailItem(ConverterParam.DestinationEmailID, base64Encoded)
+                EmailItem destEmail = new EmailItem(ConverterParam.DestinationEmailID, rawMessage)
                 {
                     ItemID = SourceEmailItem.ItemID,
                     ItemName = itemName,
