@@ -138,21 +138,18 @@ namespace PrinoVex.Web.MigrationHandler.Converter
                 }
                 if (SourceCalendarEvent.Sensitivity != null)
                 {
-                    if (SourceCalendarEvent.Sensitivity != null)
+                    // Sensitivity values other than these three leave visibility unset.
+                    switch (SourceCalendarEvent.Sensitivity)
                     {
-                        // Sensitivity values other than these three leave visibility unset.
-                        switch (SourceCalendarEvent.Sensitivity)
-                        {
-                            case Sensitivity.Private:
-                                calendarEvent.Visibility = Visibility.PRIVATE;
-                                break;
-                            case Sensitivity.Normal:
-                                calendarEvent.Visibility = Visibility.PUBLIC;
-                                break;
-                            case Sensitivity.Confidential:
-                                calendarEvent.Visibility = Visibility.CONFIDENTIAL;
-                                break;
-                        }
+                        case Sensitivity.Private:
+                            calendarEvent.Visibility = Visibility.PRIVATE;
+                            break;
+                        case Sensitivity.Normal:
+                            calendarEvent.Visibility = Visibility.PUBLIC;
+                            break;
+                        case Sensitivity.Confidential:
+                            calendarEvent.Visibility = Visibility.CONFIDENTIAL;
+                            break;
                     }
                 }
                 destCalendarItem = new CalendarItem(converterParam.DestinationEmailID, calendarEvent);
